@@ -53,6 +53,35 @@ class DreamHouseTest(unittest.TestCase):
         for value in ('default.png', 'Ravi Patel', 'Male', '1990-05-14', '12 Ring Road', 'Surat', 'Gujarat', 'India', '395001', '9876543210', 'ravi@example.com', 'Edit'):
             self.assertIn(value, page)
 
+    def test_job3_edit_lists_and_cancel(self):
+        browser = Browser()
+        browser.post({}, 'Edit')
+        self.assertEqual(browser.select('DropDownList1')[1:], ('India', ['India', 'USA']))
+        self.assertEqual(browser.select('DropDownList2')[1:], ('Gujarat', ['Gujarat', 'Maharashtra']))
+        self.assertEqual(browser.select('DropDownList3')[1:], ('Surat', ['Surat', 'Ahmedabad']))
+        self.assertIn('value="Male" checked', browser.page)
+        browser.post({'DropDownList1': '2'}, target='DropDownList1')
+        self.assertEqual(browser.select('DropDownList2')[2], ['Texas', 'California'])
+        self.assertEqual(browser.select('DropDownList3')[2], ['Houston', 'Dallas'])
+        browser.post({}, 'Cancel')
+        self.assertIn('Country: India', browser.page)
+
+    def test_job4_update_profile_and_image(self):
+        browser = Browser()
+        browser.post({}, 'Edit')
+        browser.post({'DropDownList1': '2'}, target='DropDownList1')
+        browser.post({'DropDownList2': '4'}, target='DropDownList2')
+        self.assertEqual(browser.select('DropDownList3')[2], ['Los Angeles', 'San Diego'])
+        browser.post({'TextBox1': 'Asha', 'RadioButtonList1': 'Female', 'TextBox3': '1991-02-03', 'TextBox4': '5 Ocean Ave', 'DropDownList3': '8',
+                      'TextBox5': '92101', 'TextBox6': '6195550100', 'TextBox7': 'asha@example.com'}, 'Update', ('me.png', b'png bytes'))
+        for value in ('Asha Patel', 'Female', '1991-02-03', '5 Ocean Ave', 'San Diego', 'California', 'USA', '92101', '6195550100', 'asha@example.com'):
+            self.assertIn(value, browser.page)
+        image = re.search(r'src="\.\./(images/user/.+\.png)"', browser.page).group(1)
+        self.assertEqual(browser.opener.open(URL + '/../../' + image).read(), b'png bytes')
+        browser.post({}, 'Edit')
+        browser.post({}, 'Update', ('notes.txt', b'text'))
+        self.assertIn(image, browser.page)
+
 
 if __name__ == '__main__':
     unittest.main()

@@ -180,6 +180,7 @@ public partial class Buyer_Default : System.Web.UI.Page
                 li.Selected = true;
             }
         }
+        DropDownList2_SelectedIndexChanged(sender, e);
     }
     
     protected void DropDownList2_SelectedIndexChanged(object sender, EventArgs e)
