@@ -82,6 +82,15 @@ class DreamHouseTest(unittest.TestCase):
         browser.post({}, 'Update', ('notes.txt', b'text'))
         self.assertIn(image, browser.page)
 
+    def test_job5_change_password(self):
+        browser = Browser()
+        browser.post({'TextBox8': 'wrong', 'TextBox9': 'secret'}, 'Change')
+        self.assertIn("alert('Enter Correct Old Password')", browser.page)
+        browser.post({'TextBox8': 'buyer', 'TextBox9': 'secret'}, 'Change')
+        self.assertIn("alert('Password Successfully Changed')", browser.page)
+        self.assertNotEqual(Browser('buyer').url, URL)
+        self.assertEqual(Browser('secret').url, URL)
+
 
 if __name__ == '__main__':
     unittest.main()
