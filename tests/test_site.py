@@ -76,8 +76,8 @@ class DreamHouseTest(unittest.TestCase):
                       'TextBox5': '92101', 'TextBox6': '6195550100', 'TextBox7': 'asha@example.com'}, 'Update', ('me.png', b'png bytes'))
         for value in ('Asha Patel', 'Female', '1991-02-03', '5 Ocean Ave', 'San Diego', 'California', 'USA', '92101', '6195550100', 'asha@example.com'):
             self.assertIn(value, browser.page)
-        image = re.search(r'src="\.\./(images/user/.+\.png)"', browser.page).group(1)
-        self.assertEqual(browser.opener.open(URL + '/../../' + image).read(), b'png bytes')
+        image = re.search(r'src="(\.\./images/user/[^"]+\.png)"', browser.page).group(1)
+        self.assertEqual(browser.opener.open(urllib.parse.urljoin(URL, image)).read(), b'png bytes')
         browser.post({}, 'Edit')
         browser.post({}, 'Update', ('notes.txt', b'text'))
         self.assertIn(image, browser.page)
