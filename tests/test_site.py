@@ -72,6 +72,8 @@ class DreamHouseTest(unittest.TestCase):
         browser.post({'DropDownList1': '2'}, target='DropDownList1')
         browser.post({'DropDownList2': '4'}, target='DropDownList2')
         self.assertEqual(browser.select('DropDownList3')[2], ['Los Angeles', 'San Diego'])
+        browser.post({'TextBox5': 'abc'}, 'Update')
+        self.assertIn("alert('Enter Correct Details')", browser.page)
         browser.post({'TextBox1': 'Asha', 'RadioButtonList1': 'Female', 'TextBox3': '1991-02-03', 'TextBox4': '5 Ocean Ave', 'DropDownList3': '8',
                       'TextBox5': '92101', 'TextBox6': '6195550100', 'TextBox7': 'asha@example.com'}, 'Update', ('me.png', b'png bytes'))
         for value in ('Asha Patel', 'Female', '1991-02-03', '5 Ocean Ave', 'San Diego', 'California', 'USA', '92101', '6195550100', 'asha@example.com'):

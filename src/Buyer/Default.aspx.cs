@@ -122,17 +122,19 @@ public partial class Buyer_Default : System.Web.UI.Page
         TextBox txtmobile = (TextBox)DataList1.Items[e.Item.ItemIndex].FindControl("TextBox6");
         TextBox txtemail = (TextBox)DataList1.Items[e.Item.ItemIndex].FindControl("TextBox7");
 
+        if (!DateTime.TryParse(txtdob.Text, out AP.dob) || !double.TryParse(txtpincode.Text, out AP.pincode) || !double.TryParse(txtmobile.Text, out AP.mobile))
+        {
+            ScriptManager.RegisterStartupScript(this, this.GetType(), "showalert", "alert('Enter Correct Details');", true);
+            return;
+        }
         AP.userid = Convert.ToInt16(Session["UserId"].ToString());
         AP.firstname = txtfirstname.Text;
         AP.lastname = txtlastname.Text;
         AP.gender = rdo.SelectedItem.Text;
-        AP.dob = Convert.ToDateTime(txtdob.Text);
         AP.address = txtaddress.Text;
         AP.countryname = ddlcountry.SelectedItem.Text;
         AP.statename =  ddlstate.SelectedItem.Text;
         AP.cityname = ddlcity.SelectedItem.Text;
-        AP.pincode = Convert.ToDouble(txtpincode.Text);
-        AP.mobile = Convert.ToDouble(txtmobile.Text);
         AP.email = txtemail.Text ;
         
         AP.UpdateUserProfile(AP);
