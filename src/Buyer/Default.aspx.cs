@@ -53,8 +53,7 @@ public partial class Buyer_Default : System.Web.UI.Page
         ddlcountry.DataValueField = "country_id";
         ddlcountry.DataBind();
 
-        DataTable dt = new DataTable();
-        dt = AP.GetUserProfile(Convert.ToInt16(Session["UserId"].ToString()));
+        DataTable dt = AP.GetUserProfile(Convert.ToInt16(Session["UserId"].ToString()));
         
         foreach (ListItem li in ddlcountry.Items)
         {
@@ -172,8 +171,7 @@ public partial class Buyer_Default : System.Web.UI.Page
         ddlstate.DataValueField = "state_id";
         ddlstate.DataBind();
 
-        DataTable dt = new DataTable();
-        dt = AP.GetUserProfile(Convert.ToInt16(Session["UserId"].ToString()));
+        DataTable dt = AP.GetUserProfile(Convert.ToInt16(Session["UserId"].ToString()));
         
         foreach (ListItem li in ddlstate.Items)
         {
@@ -194,8 +192,7 @@ public partial class Buyer_Default : System.Web.UI.Page
         ddlcity.DataTextField = "cityname";
         ddlcity.DataValueField = "city_id";
         ddlcity.DataBind();
-        DataTable dt = new DataTable();
-        dt = AP.GetUserProfile(Convert.ToInt16(Session["UserId"].ToString()));
+        DataTable dt = AP.GetUserProfile(Convert.ToInt16(Session["UserId"].ToString()));
 
         foreach (ListItem li in ddlcity.Items)
         {
